@@ -1,0 +1,14 @@
+/// <summary>
+/// State names are plain strings, so comparisons must use these constants exactly.
+/// </summary>
+public class CharacterStates:States {
+	public const string ENTRANCE			= "ENTRANCE";
+	public const string AWAITING_START_TAP	= "AWAITING_START_TAP";
+	public const string PLAYING				= "PLAYING";
+	public const string DYING				= "DYING";
+	public const string EXITING				= "EXITING";
+	
+	public bool isPlaying () {
+		return _state == CharacterStates.PLAYING;
+	}
+}
