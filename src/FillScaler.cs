@@ -33,6 +33,9 @@ public class FillScaler : MonoBehaviour
 			}
 		}
 		
+		SpaceOutFills();
+		ResizeSections();
+		PositionSections();
 	}
 
 	protected virtual void PositionSections()

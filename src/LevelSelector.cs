@@ -67,6 +67,13 @@ public class LevelSelector : MonoBehaviour
 		addListeners();
 		setLevelsState();
 		MoveCamIntoPosition();
+
+		// Asks for a rating first, else for a like, when either may be asked.
+		if(OverlayRateOurApp.canRate()){
+			OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayRateOurApp>());
+		}else if(OverlayLikeOurApp.canLike()){
+			OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayLikeOurApp>());
+		}
 	}
 
 	/// <summary>

@@ -77,14 +77,19 @@ public abstract class OverlayLevel : Overlay
         Manager<InterstitialTimer>.script.OnAdDone -= ReloadScene;
         
         LevelInfoDTO info = _levelInfo.getItemById(Application.loadedLevelName, "LevelInfo");
-        // Only free levels reload here; other levels return without doing anything.
-        if (info != null && info.isFree)
+        // A level that is not free costs one stamina; with none the energy dialog opens instead.
+        if (info != null && (info.isFree || StaminaManager.script.HasStamina(1)))
         {
+            if (!info.isFree)
+                StaminaManager.script.useStamina(MathUtils.getForceFromAngle(Random.value*360f, Random.value*3f), 1);
             _hasClickRetry = true;
             // The 0.2 second delay lets the button press finish before the scene changes.
             Invoke("delayedReload", 0.2f);
             return;
         }
+        _overlayEnergy = OverlayManager.script.GetOverlay<OverlayEnergy>();
+        _overlayEnergy.onClosed += onEnergyOverlayCloseRetry;
+        OverlayManager.script.AddOverlay(_overlayEnergy);
     }
     
     public override void OnDestroy()
@@ -102,6 +107,16 @@ public abstract class OverlayLevel : Overlay
     {
         if(_hasClickRetry)
             return;
+
+        // The next level's info dialog spends its stamina; with none the energy dialog opens first.
+        LevelInfoDTO next = _levelInfo.getItemById(Manager<Levels>.script.getSceneNameByLevelId(Manager<Levels>.script.getIdForLevel(Application.loadedLevelName) + 1), "LevelInfo");
+        if (next != null && !next.isFree && !StaminaManager.script.HasStamina(1))
+        {
+            _overlayEnergy = OverlayManager.script.GetOverlay<OverlayEnergy>();
+            _overlayEnergy.onClosed += onEnergyOverlayCloseNext;
+            OverlayManager.script.AddOverlay(_overlayEnergy);
+            return;
+        }
 
         // The selector reads this level id to start it again.
         SessionData.script.autoPlayLevel = Manager<Levels>.script.getIdForLevel(Application.loadedLevelName);

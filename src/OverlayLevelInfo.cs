@@ -160,23 +160,29 @@ public class OverlayLevelInfo : Overlay
             return;
         }
 
-        // Only free levels load here; other levels return without loading.
-        if (_levelDTO.isFree)
+        // A level that is not free costs one stamina; with none the energy dialog opens instead.
+        if (_levelDTO.isFree || StaminaManager.script.HasStamina(1))
         {
+            if (!_levelDTO.isFree)
+                StaminaManager.script.useStamina(MathUtils.getForceFromAngle(Random.value*360f, Random.value*3f), 1);
             Debug.Log("Delayed Load");
             _hasPayedToPlay = true;
             Invoke("delayedLevelLoad", 0.2f);
             return;
         }
 
-        Debug.Log("paying");
+        _overlayEnergy = OverlayManager.script.GetOverlay<OverlayEnergy>();
+        _overlayEnergy.onClosed += onEnergyOverlayClose;
+        OverlayManager.script.AddOverlay(_overlayEnergy);
     }
 
     private void onEnergyOverlayClose(UIComponent overlay)
     {
         _overlayEnergy.onClosed -= onEnergyOverlayClose;
 
-        PayAndPlayLevel();
+        // Rechecked so that closing the dialog without energy does not reopen it.
+        if (StaminaManager.script.HasStamina(1))
+            PayAndPlayLevel();
     }
 
     void delayedLevelLoad()

@@ -46,7 +46,7 @@ public static class LocalPushManager {
 		if (_instance != null) return _instance;
 		
 		#if (UNITY_IOS)
-		_instance = new AndroidPushSystem();
+		_instance = new IOSPushSystem();
 		#elif (UNITY_ANDROID)
 		_instance = new AndroidPushSystem();
 		#elif (UNITY_DESKTOP)

@@ -13,9 +13,11 @@ public class SpikeWall : MonoBehaviour {
     private List<GameObject> _activeSpikes;
 
     public void Start () {
+        BuildWall();
     }
     
     public void BuildWall () {
+        StartCoroutine(Build());
     }
 
     public void RemoveWall () {

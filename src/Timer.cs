@@ -1,0 +1,5 @@
+/// <summary>
+/// Only held as a field by PushAfterTime.
+/// </summary>
+public class Timer {
+}

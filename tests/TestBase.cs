@@ -1,0 +1,50 @@
+// Each test starts from an empty engine and empty PlayerPrefs; the engine is static, so tests run one at a time.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class TestBase : IDisposable {
+	protected readonly string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	protected Commands commands;
+
+	protected TestBase() {
+		Host.Reset();
+		Application.persistentDataPath = data;
+	}
+
+	public void Dispose() {
+		Host.Reset();
+		if (Directory.Exists(data)) Directory.Delete(data, true);
+	}
+
+	// The game as the example starts it: the map, or (a returning player) a level.
+	protected void start(bool returning = true) {
+		if (returning) PlayerPrefs.SetInt("start_should_redirect", 1);
+		Scenes.RegisterAll();
+		Host.LoadScene("levelselector");
+		commands = new Commands();
+	}
+
+	protected string run(string line) {
+		string answer = commands.Run(line);
+		Assert.DoesNotContain("error", answer);
+		return answer;
+	}
+
+	// Loads a level and brings the hero out of its entrance, waiting for the first tap.
+	protected void playLevel(string scene) {
+		Host.LoadScene(scene);
+		Host.RunFrames(2);
+		GameObject entrance = GameObject.FindWithTag("entrance");
+		Host.Contact(Character.script.gameObject, entrance, false);
+		run("tap");
+	}
+
+	protected static T open<T>() where T : Overlay {
+		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(o => o.isOpen());
+	}
+}
