@@ -86,9 +86,13 @@ public class ProgressManager : Manager<ProgressManager> {
 		public void reset () {
 			for (var i = 0; Levels.script.getSceneNameByLevelId(i) != string.Empty; i++) {
 				var wasUnlocked = isLevelUnlocked(i);
+				var wasCompleted = isLevelCompleted(i);
 				SaveDataManager.getSystem().setInt(SAVE_PREFIX + i, 0);
 				if (wasUnlocked && !isLevelUnlocked(i) && onLocked != null) {
 					onLocked(new ProgressDto(i, 0));
+				} else if (wasCompleted && onUnlock != null) {
+					// The first level stays open, so the map shows it unlocked again.
+					onUnlock(new ProgressDto(i, 1));
 				}
 			}
 
