@@ -1,5 +1,6 @@
 // The objects that the first scene holds and keeps across loads: the managers, the HUD, the UI camera and every dialog prefab.
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -139,7 +140,10 @@ public static partial class Scenes {
 			get<Text>(o, "title").text = "YOU NEED [COINS] ORBS";
 		});
 		dialog<OverlayLoading>(manager, false);
-		dialog<OverlaySettings>(manager, true, (o, c) => parts(o, c, "settingsIcon", "_volumeSlider"));
+		dialog<OverlaySettings>(manager, true, (o, c) => {
+			parts(o, c, "settingsIcon", "_volumeSlider");
+			((Slider)typeof(OverlaySettings).GetField("_volumeSlider", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o)).onValueChanged.AddListener(o.onVolumeSlider);
+		});
 		dialog<OverlayHoldConfirm>(manager, true, (o, c) => {
 			parts(o, c, "button");
 			ui<Text>("Text", o.button.transform);

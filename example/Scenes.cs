@@ -119,7 +119,8 @@ public static partial class Scenes {
 		gate.gameObject.AddComponent<StartAds>();
 		LSitem beforeGate = selector.levelSelectorItems[count - 2];
 		gate.linkedItems.AddRange(beforeGate.linkedItems);
-		beforeGate.linkedItems.Insert(0, gate);
+		beforeGate.linkedItems.Clear();
+		beforeGate.linkedItems.Add(gate);
 		selector.levelLockItems.Add(gate);
 
 		TextEffectItemContinous title = make<TextEffectItemContinous>("title");

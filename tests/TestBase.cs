@@ -10,14 +10,19 @@ using Xunit;
 public abstract class TestBase : IDisposable {
 	protected readonly string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	protected Commands commands;
+	// What the game logs (sounds, analytics, links), read by the tests that check them.
+	protected readonly StringWriter log = new StringWriter();
+	readonly TextWriter console = Console.Out;
 
 	protected TestBase() {
 		Host.Reset();
 		Application.persistentDataPath = data;
+		Console.SetOut(log);
 	}
 
 	public void Dispose() {
 		Host.Reset();
+		Console.SetOut(console);
 		if (Directory.Exists(data)) Directory.Delete(data, true);
 	}
 
@@ -27,6 +32,13 @@ public abstract class TestBase : IDisposable {
 		Scenes.RegisterAll();
 		Host.LoadScene("levelselector");
 		commands = new Commands();
+	}
+
+	// Quit (which saves) and start again on the same data.
+	protected void restart(bool returning = true) {
+		PlayerPrefs.Save();
+		Host.Reset();
+		start(returning);
 	}
 
 	protected string run(string line) {
@@ -39,9 +51,16 @@ public abstract class TestBase : IDisposable {
 	protected void playLevel(string scene) {
 		Host.LoadScene(scene);
 		Host.RunFrames(2);
-		GameObject entrance = GameObject.FindWithTag("entrance");
-		Host.Contact(Character.script.gameObject, entrance, false);
+		run("untouch entrance");
 		run("tap");
+	}
+
+	// Jumps and lands, count times.
+	protected void jump(int count) {
+		for (int i = 0; i < count; i++) {
+			run("tap");
+			run("touch platform");
+		}
 	}
 
 	protected static T open<T>() where T : Overlay {
