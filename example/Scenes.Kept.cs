@@ -92,6 +92,9 @@ public static partial class Scenes {
 			Transform canvas = ui<Canvas>("canvas", root.transform).transform;
 			make<SpriteRenderer>("transition", root.transform).gameObject.AddComponent<ScreenTransition>();
 			if (dismiss) ui<FullscreenDismissOverlay>("dismiss", canvas);
+			// Art drawn just in front of and just behind the dialog's canvas.
+			make<SpriteRenderer>("front-art", canvas).gameObject.AddComponent<PutInFrontOfCanvas>();
+			make<SpriteRenderer>("back-art", canvas).gameObject.AddComponent<PutBehindCanvas>();
 			T overlay = root.AddComponent<T>();
 			if (overlay is OverlayBox box) box.contentBox = ui<Image>("box", canvas);
 			if (overlay is OverlayAlert alert) parts(alert, alert.contentBox.transform, "title", "content");

@@ -1,8 +1,6 @@
 /// <summary>
-/// The base reports nothing; a platform subclass overrides it, as AbstractSaveDataSystem is split.
+/// What every platform's achievements do; each platform's subclass reports them, as AbstractSaveDataSystem is split.
 /// </summary>
-public class AchievementsManagerAbstract : ManagerNative<AchievementsManager, AchievementsManagerAbstract> {
-	public virtual void SetAchievementProgress (string id, int percent) {
-
-	}
+public abstract class AchievementsManagerAbstract : ManagerNative<AchievementsManager, AchievementsManagerAbstract> {
+	public abstract void SetAchievementProgress (string id, int percent);
 }

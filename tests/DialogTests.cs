@@ -269,6 +269,9 @@ public class DialogTests : TestBase {
 		Canvas canvas(Overlay o) => o.GetComponentInChildren<Canvas>();
 		int sorting = canvas(first).sortingOrder;
 		Assert.True(canvas(second).sortingOrder > sorting);
+		SpriteRenderer art(string name) => second.transform.FindRecursive(name).GetComponent<SpriteRenderer>();
+		Assert.Equal(canvas(second).sortingOrder + 1, art("front-art").sortingOrder);
+		Assert.Equal(canvas(second).sortingOrder - 1, art("back-art").sortingOrder);
 
 		// A box slides in, the others fade in, each over a covering transition.
 		Host.RunSeconds(1.2f);

@@ -46,6 +46,14 @@ public class LevelTests : TestBase {
 		Host.RunSeconds(0.5f);
 		Assert.True(hero._animation.lights.leftHornTip.color.b > 0.9f);
 
+		// A flipper turns it round; a speed patch speeds it up until it leaves.
+		run("touch flipper");
+		Assert.True(hero._animation.spine.isFlipped());
+		run("touch speedpatch");
+		Assert.Equal(6f, hero.runSpeed);
+		run("untouch speedpatch");
+		Assert.Equal(3f, hero.runSpeed);
+
 		Animator animator = hero._animation.GetComponent<Animator>();
 		run("pause");
 		Assert.Equal(0, animator.speed);

@@ -206,6 +206,7 @@ public class MapTests : TestBase {
 		progress.resetProgress();
 		Assert.True(progress.levelProgress.isLevelUnlocked(0));
 		Assert.False(progress.levelProgress.isLevelCompleted(0));
+		Assert.True(item(0).isUnlocked() && !item(0).isCleared());
 		Assert.False(item(1).isUnlocked());
 		Assert.Equal(0, progress.objectiveProgress.numOfClearedObjectives());
 		Assert.Equal(1, progress.levelProgress.numOfUnlockedLevels());
