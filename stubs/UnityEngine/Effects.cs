@@ -11,8 +11,6 @@ namespace UnityEngine {
 		public void SetTrigger(string name) { _parameters[name] = true; }
 		public void SetBool(string name, bool value) { _parameters[name] = value; }
 		public void SetFloat(string name, float value) { _parameters[name] = value; }
-		public bool GetBool(string name) { return _parameters.TryGetValue(name, out object v) && v is bool b && b; }
-		public float GetFloat(string name) { return _parameters.TryGetValue(name, out object v) && v is float f ? f : 0; }
 	}
 
 	public class ParticleSystem : Component {

@@ -16,7 +16,6 @@ namespace UnityEngine {
 		}
 
 		public void SetFloat(string property, float value) { _floats[property] = value; }
-		public float GetFloat(string property) { return _floats.TryGetValue(property, out float v) ? v : 0; }
 	}
 
 	public class Renderer : Component {

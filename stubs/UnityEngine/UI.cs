@@ -26,9 +26,7 @@ namespace UnityEngine.UI {
 		public float fillAmount = 1;
 	}
 
-	public class Selectable : MonoBehaviour {
-		public bool interactable = true;
-	}
+	public class Selectable : MonoBehaviour { }
 
 	public class Button : Selectable {
 		public class ButtonClickedEvent : UnityEvent { }
