@@ -112,7 +112,9 @@ public class Commands {
 		object[] args = new object[ps.Length];
 		for (int i = 0; i < ps.Length; i++) {
 			Type t = ps[i].ParameterType;
-			args[i] = i >= count ? ps[i].DefaultValue : t.IsEnum ? Enum.Parse(t, arg, true) : Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
+			// An ARG that names a field of the component passes that field's value.
+			FieldInfo named = arg == null ? null : field(owner.GetType(), arg);
+			args[i] = i >= count ? ps[i].DefaultValue : named != null ? named.GetValue(owner) : t.IsEnum ? Enum.Parse(t, arg, true) : Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
 		}
 		object result = m.Invoke(owner, args);
 		return m.ReturnType == typeof(void) ? "called " + spec : spec + " = " + result;
@@ -128,6 +130,9 @@ public class Commands {
 		if (LevelSelector.script != null) {
 			s.Append("\nmap: " + string.Join(", ", LevelSelector.script.levelSelectorItems.Select((item, i) => "level " + (i + 1) + (item.isCleared() ? " cleared" : item.isUnlocked() ? " unlocked" : " locked"))));
 			s.Append(string.Concat(LevelSelector.script.levelLockItems.Select(gate => ", " + gate.name + (gate.isCleared() ? " open" : " closed"))));
+		}
+		foreach (PushMessageDTO push in LocalPushManager.getSystem().GetPushMessages().Values) {
+			s.Append("\nreminder: " + push.title + ": " + push.message + ", in " + push.delayInSeconds + "s");
 		}
 		s.Append("\ndialogs:");
 		foreach (Overlay o in UnityEngine.Object.FindObjectsOfType<Overlay>()) {

@@ -77,6 +77,8 @@ public static partial class Scenes {
 
 		UIWingExpander wings = top.gameObject.AddComponent<UIWingExpander>();
 		parts(wings, top, "leftWing", "rightWing");
+		// The wings start collapsed and widen to endWidth.
+		wings.leftWing.sizeDelta = wings.rightWing.sizeDelta = new Vector2(0, wings.leftWing.sizeDelta.y);
 	}
 
 	static Button button(Component on, UnityEngine.Events.UnityAction click) {

@@ -153,7 +153,11 @@ public static partial class Scenes {
 		Entrance entrance = make<Entrance>("entrance", null, "entrance");
 		entrance.gameObject.AddComponent<Collider2D>().isTrigger = true;
 		make<SpriteMask>("mask", entrance.transform).material = new Material();
-		hero();
+		GameObject illi = hero();
+		// The hero starts inside the entrance: the physics reports that contact on the first step.
+		Action inside = null;
+		inside = () => { Host.frame -= inside; if (illi && entrance) Host.Contact(illi, entrance.gameObject, true); };
+		Host.frame += inside;
 
 		Transform platforms = make("Platforms").transform;
 		thing("platform", platforms, 0, false).transform.position = new Vector3(0, -1, 1);
@@ -194,7 +198,7 @@ public static partial class Scenes {
 	}
 
 	// The hero: its body under it is masked by the entrance; the parts its scripts find by field or name.
-	static void hero() {
+	static GameObject hero() {
 		CharacterBunny illi = make<CharacterBunny>("illi", null, "Player");
 		GameObject go = illi.gameObject;
 		go.AddComponent<Rigidbody2D>();
@@ -241,6 +245,7 @@ public static partial class Scenes {
 		animation.lights = lights;
 		animation._objectiveParticles = make<ParticleSystem>("objective-particles", animation.transform);
 		illi._animation = animation;
+		return go;
 	}
 
 	// The scene effects: a spike wall, fills, and the art's small motions.

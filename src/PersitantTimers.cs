@@ -7,8 +7,9 @@ using UnityEngine;
 public static class PersitantTimers {
 	private const string SAVE_PREFIX = "timer_";
 
-	public static void resetCounter (string key) {
-		PlayerPrefs.SetString(SAVE_PREFIX + key, now().ToString());
+	// passedSeconds starts the counter that far back, so a remainder already waited is kept.
+	public static void resetCounter (string key, long passedSeconds = 0) {
+		PlayerPrefs.SetString(SAVE_PREFIX + key, (now() - passedSeconds).ToString());
 		PlayerPrefs.Save();
 	}
 

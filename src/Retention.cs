@@ -29,7 +29,7 @@ public class Retention : Manager<Retention> {
 			return;
 		}
 
-		give((int)(passed / interval));
+		give((int)(passed / interval), passed % interval);
 	}
 
 	public void Update () {
@@ -51,9 +51,9 @@ public class Retention : Manager<Retention> {
 		}
 	}
 
-	private void give (int amount) {
-		_secondsLeft = interval;
-		PersitantTimers.resetCounter(SAVE_ID);
+	private void give (int amount, long remainder = 0) {
+		_secondsLeft = interval - remainder;
+		PersitantTimers.resetCounter(SAVE_ID, remainder);
 		StaminaManager.script.giveStamina(Vector3.zero, amount, false);
 		if (onRetentionLightnings != null) {
 			onRetentionLightnings();

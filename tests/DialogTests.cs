@@ -41,6 +41,9 @@ public class DialogTests : TestBase {
 		restart();
 		Host.RunFrames(1);
 		Assert.Equal(3, stamina.Stamina);
+		// The rest of that time counts towards the next one.
+		Assert.InRange(Retention.script.GetSecondsLeft(), 549, 550);
+		Assert.InRange(PersitantTimers.getPassedSeconds("retention"), 50, 51);
 	}
 
 	[Fact]
@@ -126,6 +129,11 @@ public class DialogTests : TestBase {
 		UIBasicStats hud = UIBasicStats.script;
 		Assert.True(hud.settings.gameObject.activeSelf && hud.objectivesCount.gameObject.activeSelf && hud.energy.gameObject.activeSelf);
 		Assert.False(hud.restart.gameObject.activeSelf || hud.back.gameObject.activeSelf || hud.skip.gameObject.activeSelf);
+		// The wings widen after their delay.
+		UIWingExpander wings = hud.topCanvas.GetComponent<UIWingExpander>();
+		Assert.Equal(0, wings.leftWing.sizeDelta.x);
+		Host.RunSeconds(1.5f);
+		Assert.Equal(wings.endWidth, wings.rightWing.sizeDelta.x, 3);
 
 		run("click UIBasicStats.objectivesCount");
 		OverlayObjective quests = open<OverlayObjective>();
@@ -257,6 +265,7 @@ public class DialogTests : TestBase {
 		Assert.Equal("illi", reminder.title);
 		Assert.Equal(24 * 60 * 60, reminder.delayInSeconds);
 		Assert.False(string.IsNullOrEmpty(reminder.message));
+		Assert.Contains("reminder: illi: " + reminder.message + ", in 86400s", run("show"));
 	}
 
 	[Fact]

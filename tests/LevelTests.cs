@@ -25,7 +25,12 @@ public class LevelTests : TestBase {
 		Host.RunFrames(2);
 		run("tap");
 		Assert.True(hero.states.isState(CharacterStates.ENTRANCE));
+		// The entrance masks the body, which starts inside it, until the hero is out.
+		SpriteRenderer body = hero._animation.bodyBase.GetComponent<SpriteRenderer>();
+		Material mask = GameObject.Find("mask").GetComponent<SpriteMask>().material;
+		Assert.Same(mask, body.sharedMaterial);
 		run("untouch entrance");
+		Assert.NotSame(mask, body.sharedMaterial);
 		Assert.True(hero.states.isState(CharacterStates.AWAITING_START_TAP));
 		run("tap");
 		Assert.True(hero.states.isPlaying());
@@ -84,7 +89,7 @@ public class LevelTests : TestBase {
 		playLevel("level1");
 		CircleCollider2D reach = GameObject.Find("pickup-1").GetComponent<CircleCollider2D>();
 		float radius = reach.radius;
-		PowerUpsManager.script.activatePowerUp(PowerUpsManager.script.distantPickup);
+		run("call PowerUpsManager.activatePowerUp distantPickup");
 		Host.RunSeconds(1.2f);
 		Assert.Equal(radius * 10, reach.radius, 3);
 		Host.RunSeconds(9);
@@ -133,6 +138,9 @@ public class LevelTests : TestBase {
 		Assert.True(hero.states.isState(CharacterStates.DYING));
 		Assert.Equal(1, PlayerPrefs.GetInt("tries_level1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("achievements_death_by_spikes"));
+		// A death's words are written in particles.
+		Host.RunFrames(3);
+		Assert.Contains(Object.FindObjectsOfType<TextEffectItem>(), t => t.GetComponent<ParticleSystem>().particleCount > 0);
 		Host.RunSeconds(2.2f);
 
 		OverlayDead dead = open<OverlayDead>();

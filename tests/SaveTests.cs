@@ -73,6 +73,8 @@ public class SaveTests : TestBase {
 	[Fact]
 	public void theRulesTheGameRegistersWriteTheWinner() {
 		start();
+		// The map registers its rule when it starts.
+		Host.RunFrames(1);
 		system.rules.getRuleByKey("level_progress_1").saveResolvedValue(new ConflictData("level_progress_1", 2, 1), system);
 		Assert.Equal(2, system.getInt("level_progress_1"));
 

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,15 @@ public abstract class TestBase : IDisposable {
 	// What the game logs (sounds, analytics, links), read by the tests that check them.
 	protected readonly StringWriter log = new StringWriter();
 	readonly TextWriter console = Console.Out;
+
+	// Quitting also forgets the game's static save and push systems, as a new process would.
+	static TestBase() {
+		Host.resetting += () => {
+			foreach (Type type in new[] { typeof(SaveDataManager), typeof(LocalPushManager) }) {
+				type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			}
+		};
+	}
 
 	protected TestBase() {
 		Host.Reset();

@@ -45,15 +45,13 @@ namespace UnityEngine {
 
 	public class Texture2D : Object {
 		public int width, height;
-		Color[] _pixels;
 
-		// A new texture is clear.
+		// Placeholder art: a new texture is blank, opaque white, and nothing draws on it.
 		public Texture2D(int width, int height) {
 			this.width = width; this.height = height;
-			_pixels = new Color[width * height];
 		}
 
-		public Color GetPixel(int x, int y) { return _pixels[y * width + x]; }
+		public Color GetPixel(int x, int y) { return Color.white; }
 	}
 
 	public class Sprite : Object {
