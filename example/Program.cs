@@ -8,6 +8,9 @@ public static class Program {
 		int data = Array.IndexOf(args, "--data");
 		Application.persistentDataPath = data >= 0 && data + 1 < args.Length ? args[data + 1] : Path.Combine(AppContext.BaseDirectory, "data");
 
+		int cloud = Array.IndexOf(args, "--cloud");
+		if (cloud >= 0 && cloud + 1 < args.Length) CloudSave.folder = args[cloud + 1];
+
 		Scenes.RegisterAll();
 		Host.LoadScene("levelselector");
 

@@ -15,6 +15,9 @@ public class ProgressManager : Manager<ProgressManager> {
 		// When saved data from two places meet, the higher level progress and a cleared quest win.
 		SaveDataManager.getSystem().rules.addRule(new RuleIntHighOverLow(LevelProgress.SAVE_PREFIX));
 		SaveDataManager.getSystem().rules.addRule(new RuleTrueOverFalse(ObjectiveProgress.SAVE_PREFIX));
+		// With its rules in place the save system may sync; quests merged from the cloud are then shown.
+		SaveDataManager.getSystem().onSync += objectiveProgress.onSynced;
+		SaveDataManager.getSystem().init();
 	}
 
 	public void resetProgress () {
@@ -129,6 +132,12 @@ public class ProgressManager : Manager<ProgressManager> {
 
 		public int GetNumberOfCompletedObjectives () {
 			return countCleared(Application.loadedLevelName);
+		}
+
+		public void onSynced () {
+			if (onObjectiveUpdated != null) {
+				onObjectiveUpdated(new ProgressDto(-1, 0));
+			}
 		}
 
 		public void clearLocks () {

@@ -1,6 +1,8 @@
 // Jobs 1-4: the save system, its conflict rules, the typed table and the shipped level and quest data.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -87,6 +89,36 @@ public class SaveTests : TestBase {
 		Assert.Equal(0.5f, system.getFloat("ls_loc"));
 
 		Assert.Null(system.rules.getRuleByKey("unknown"));
+	}
+
+	[Fact]
+	public void aPhoneMergesTheCloudCopyByTheRulesBeforeItSendsItsOwn() {
+		// Another phone left its progress in the cloud; this one cleared level 3 before the sync.
+		HastableSerializeAble other = new HastableSerializeAble();
+		other.set("level_progress_1", 2);
+		other.set("level_progress_2", 1);
+		other.set("objective_cleared_0_pickups", true);
+		other.set("unruled", 7);
+		CloudSave.save(other.getSerialized());
+		typeof(SaveDataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new SaveDataSystemAndroid());
+		system.setInt("level_progress_2", 2);
+		system.setInt("unruled", 3);
+
+		start();
+		string cloud = Path.Combine(data, "cloud", "save.txt");
+		Assert.Equal(other.getSerialized(), File.ReadAllText(cloud));
+		Assert.False(system.isReady());
+		Host.RunFrames(1);
+
+		Assert.True(system.isReady());
+		Assert.Equal(2, system.getInt("level_progress_1"));
+		Assert.Equal(2, system.getInt("level_progress_2"));
+		Assert.True(system.getBoolean("objective_cleared_0_pickups"));
+		Assert.Equal(3, system.getInt("unruled"));
+		Assert.Equal("1", UIBasicStats.script.objectivesCount.GetComponent<UnityEngine.UI.Text>().text);
+		HastableSerializeAble sent = new HastableSerializeAble();
+		sent.setSerialized(File.ReadAllText(cloud));
+		Assert.Equal(new object[] { 2, 2, true, 3 }, new[] { "level_progress_1", "level_progress_2", "objective_cleared_0_pickups", "unruled" }.Select(sent.get));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the Android notification plugin: schedules nothing on a device, keeps the notifications in a list.
 using System.Collections.Generic;
+using UnityEngine;
 
 public class AndroidNotificationBuilder {
 	public int id, delay;
@@ -26,6 +27,7 @@ public class AndroidNotificationManager {
 	public int ScheduleLocalNotification(AndroidNotificationBuilder n) {
 		n.id = ++lastId;
 		scheduled.Add(n);
+		Debug.Log("Android notification " + n.id + " scheduled: " + n.title + ": " + n.message + " in " + n.delay + "s");
 		return n.id;
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for the iOS notification plugin: schedules nothing on a device, keeps the notifications in a list.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class ISN_LocalNotification {
 	public int Id { get; internal set; }
@@ -23,6 +24,7 @@ public class IOSNotificationController {
 	public void ScheduleNotification(ISN_LocalNotification n) {
 		n.Id = ++lastId;
 		scheduled.Add(n);
+		Debug.Log("iOS notification " + n.Id + " scheduled: " + n.message + " at " + n.date.ToString("u"));
 	}
 
 	public void CancelLocalNotificationById(int id) { scheduled.RemoveAll(n => n.Id == id); }
