@@ -51,9 +51,8 @@ public class AvarageSpeed : MonoBehaviour
 			
 			Vector3 newPos = _cachedRigidbody.position;
 			
-			// The position change is multiplied by the elapsed seconds, so this is not distance
-			// per second: a 0.6 move over 0.32 s gives 0.192.
-			_velocity = (newPos - _oldPos)/(1f)*lastFrameSeconds;
+			// Distance per second: a 0.6 move over 0.3 s gives 2.
+			_velocity = (newPos - _oldPos)/lastFrameSeconds;
 
 
 			//Set position as after this frame

@@ -116,10 +116,10 @@ public class CharacterBehaviour : MonoBehaviour {
 		_isGrounded = true;
 		_animation.onGroundEnter(platform, speedInfo);
 
+		_currentPlatform = platform;
+		_currentPlatformResizer = _currentPlatform.GetComponent<PlatformResizer>();
 		if(onGroundEnter != null){
 			onGroundEnter(platform, speedInfo);
-			_currentPlatform = platform;
-			_currentPlatformResizer = _currentPlatform.GetComponent<PlatformResizer>();
 		}
 	}
 

@@ -89,7 +89,7 @@ public class HornLights : MonoBehaviour
 
         // The tween only writes _tweenedColor, and Update applies it each frame. The index must be
         // inside colors.
-        DOTween.To(() => { return _tweenedColor; }, x => _tweenedColor = x, colors[color], time).SetEase(ease);
+        DOTween.To(() => { return _tweenedColor; }, x => _tweenedColor = x, colors[color], time).SetEase(ease).SetTarget(this);
 
         _isOn = true;
     }
@@ -101,7 +101,7 @@ public class HornLights : MonoBehaviour
 
         _hornOpacity = !fullHornOpacity;
 
-        DOTween.To(() => { return _tweenedColor; }, x => _tweenedColor = x, color, time).SetEase(ease);
+        DOTween.To(() => { return _tweenedColor; }, x => _tweenedColor = x, color, time).SetEase(ease).SetTarget(this);
 
         _isOn = true;
     }
@@ -140,7 +140,7 @@ public class HornLights : MonoBehaviour
     private void CancelAllInvokesAndTweens() 
     {
         CancelInvoke();
-        DOTween.Kill(_tweenedColor);
+        DOTween.Kill(this);
     }
 
     public void turnOffHorns(float time = 0.2f)

@@ -65,8 +65,9 @@ public class LevelSelector : MonoBehaviour
 		// OnDestroy.
 		SaveDataManager.getSystem().rules.addRule(new RuleIgnore(LAST_LS_LOCATION_SAVE_ID));
 		addListeners();
-		setLevelsState();
+		// Before setLevelsState, which clears the saved progress that the scroll reads.
 		MoveCamIntoPosition();
+		setLevelsState();
 
 		// Asks for a rating first, else for a like, when either may be asked.
 		if(OverlayRateOurApp.canRate()){
@@ -148,9 +149,7 @@ public class LevelSelector : MonoBehaviour
 	 */
 	public int getHighestUnlockedId(){
 		int numOfLevels = levelSelectorItems.Count;
-		// The loop stops at i > 0, so the item at index 0 is never checked and -1 can come back
-		// even when it is unlocked.
-		for(int i = numOfLevels-1; i > 0; --i){
+		for(int i = numOfLevels-1; i >= 0; --i){
 			if(levelSelectorItems[i].isUnlocked()){
 				return levelSelectorItems[i].getLevelId();
 			}
@@ -285,8 +284,9 @@ public class LevelSelector : MonoBehaviour
 				return;
 			}
 		}
-		// Needs an item at autoPlayLevel + 1; on the last level this index is out of range.
-		camScroller.scrollToRatio(levelSelectorItems[SessionData.script.autoPlayLevel+1].scrollRatio, 0.5f);
+		// After the last level there is no item to scroll to; autoPlayNextLevel only ends the chain.
+		if(SessionData.script.autoPlayLevel+1 < levelSelectorItems.Count)
+			camScroller.scrollToRatio(levelSelectorItems[SessionData.script.autoPlayLevel+1].scrollRatio, 0.5f);
 		Invoke("autoPlayNextLevel", 1);
 	}
 
@@ -315,7 +315,9 @@ public class LevelSelector : MonoBehaviour
 			Debug.Log("DONE!");
 			_allowClicks = true;
 			camScroller.EnableMouseScrolling();
-			Invoke("autoPlayNextLevel", 0.5f);
+			// As with no unlocks, a lock of the played level that is not cleared stops auto-play.
+			if(SessionData.script.autoPlayLevel != -1)
+				Invoke("delayedNextLevel", 0.5f);
 			return;
 		}
 

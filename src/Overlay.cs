@@ -87,6 +87,8 @@ public abstract class Overlay : UIComponent
 
     public override void close()
     {
+        // Once: a second close during the hide time would fire onClosed and Destroy again.
+        if (!_isOpen) return;
         animateClose();
         
         if (null != _transitionLayerRef)
@@ -212,6 +214,7 @@ public abstract class Overlay : UIComponent
 
     public virtual void DismissClicked()
     {
+        if (!_isOpen) return;
         if(onDismiss != null)
             onDismiss();
         

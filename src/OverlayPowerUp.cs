@@ -42,7 +42,10 @@ public class OverlayPowerUp : OverlayBox {
     }
 
     public void Use() {
-		// Handlers are attached before Show so no outcome is missed.
+		// Handlers are attached before Show so no outcome is missed; once, as Use can follow a skip.
+		Ads.native.rewarded.OnCompleted -= onAdComplete;
+		Ads.native.rewarded.OnSkipped -= onAdSkipped;
+		Ads.native.rewarded.OnFailed -= onAdFailed;
 		Ads.native.rewarded.OnCompleted += onAdComplete;
 		Ads.native.rewarded.OnSkipped += onAdSkipped;
 		Ads.native.rewarded.OnFailed += onAdFailed;

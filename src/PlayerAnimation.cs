@@ -154,8 +154,6 @@ public class PlayerAnimation:MonoBehaviour {
         // Zero-delay Invoke runs these on a later frame, after the death trigger and the hiding
         // above take effect.
         Invoke("applyBreakApartEffect", 0f);
-        // addDeathParticles was already called directly above, so this spawns a second set.
-        Invoke("addDeathParticles", 0f);
 		Invoke("addDeathDust", 0f);
 		// The 2 second delay gives the break-apart and particles time to play.
 		Invoke ("deathAnimationDone", 2.0f);

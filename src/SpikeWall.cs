@@ -11,13 +11,14 @@ public class SpikeWall : MonoBehaviour {
     private GameObject _end;
 
     private List<GameObject> _activeSpikes;
+    private Coroutine _build;
 
     public void Start () {
         BuildWall();
     }
     
     public void BuildWall () {
-        StartCoroutine(Build());
+        _build = StartCoroutine(Build());
     }
 
     public void RemoveWall () {
@@ -71,7 +72,7 @@ public class SpikeWall : MonoBehaviour {
 
                 spawns++;
 
-                if (spawns >= numberOfSpikes - 1) {
+                if (spawns >= numberOfSpikes) {
                     run = false;
                     break;
                 }
@@ -82,10 +83,10 @@ public class SpikeWall : MonoBehaviour {
     }
 
     private System.Collections.IEnumerator BreakAPart() {
-        StopCoroutine(Build());
+        StopCoroutine(_build);
 
-        // A null list means no wall is standing, so nothing is removed.
-        if(_activeSpikes != null) {
+        // A null or empty list means no wall is standing, so nothing is removed.
+        if(_activeSpikes != null && _activeSpikes.Count > 0) {
             int l = _activeSpikes.Count;
 
             float animTime = 0.2f;

@@ -107,7 +107,7 @@ public class TextEffectItemContinous : MonoBehaviour {
         {
             _unUsedTime -= 1f/_spawnPerSecond;
             // Random.value can reach 1, which would give an index equal to Count.
-            var index = Mathf.FloorToInt(_positions.Count*Random.value);
+            var index = Mathf.Min(Mathf.FloorToInt(_positions.Count*Random.value), _positions.Count - 1);
             createParticle(_positions[index]);
         }
     }

@@ -14,6 +14,11 @@ public class UIObjectivesDisplay : MonoBehaviour
 		
 		refreshText();
 	}
+
+	public void OnDestroy()
+	{
+		ProgressManager.script.objectiveProgress.onObjectiveUpdated -= updateObjectivesCleared;
+	}
 	
 	private void updateObjectivesCleared(ProgressDto dto)
 	{

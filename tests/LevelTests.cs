@@ -58,6 +58,9 @@ public class LevelTests : TestBase {
 		Assert.Equal(6f, hero.runSpeed);
 		run("untouch speedpatch");
 		Assert.Equal(3f, hero.runSpeed);
+		// The average speed is distance per second.
+		Host.RunSeconds(0.7f);
+		Assert.Equal(3f, hero.speedInfo.getMagnitude(), 1);
 
 		Animator animator = hero._animation.GetComponent<Animator>();
 		run("pause");
@@ -274,8 +277,15 @@ public class LevelTests : TestBase {
 		Host.LoadScene("level1");
 		Host.RunSeconds(0.5f);
 		int spikes() => Object.FindObjectsOfType<SpriteRenderer>().Count(s => s.name.StartsWith("spike-"));
-		Assert.Equal(8, spikes());
-		Object.FindObjectOfType<SpikeWall>().RemoveWall();
+		Assert.Equal(10, spikes());
+		SpikeWall wall = Object.FindObjectOfType<SpikeWall>();
+		wall.RemoveWall();
+		Host.RunSeconds(0.5f);
+		Assert.Equal(0, spikes());
+		// Removed while it is being built, the build stops too.
+		wall.BuildWall();
+		Host.RunSeconds(0.1f);
+		wall.RemoveWall();
 		Host.RunSeconds(0.5f);
 		Assert.Equal(0, spikes());
 

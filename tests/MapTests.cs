@@ -187,7 +187,7 @@ public class MapTests : TestBase {
 	}
 
 	[Fact]
-	public void autoplayStopsAtAShutGate() {
+	public void autoplayStopsAtAShutGateAndAfterTheLastLevel() {
 		start();
 		completed(Enumerable.Range(0, last).ToArray());
 		SessionData.script.autoPlayLevel = last - 1;
@@ -195,6 +195,23 @@ public class MapTests : TestBase {
 		Host.RunSeconds(3);
 		Assert.Null(open<OverlayLevelInfo>());
 		Assert.False(progress.levelProgress.isLevelUnlocked(last));
+
+		// Also after an unlock has been animated.
+		SaveDataManager.getSystem().setInt(ProgressManager.LevelProgress.SAVE_PREFIX + (last - 1), 1);
+		progress.levelProgress.completeLevel(last - 2);
+		SessionData.script.autoPlayLevel = last - 1;
+		Host.LoadScene("levelselector");
+		Host.RunSeconds(3);
+		Assert.Contains("DONE!", log.ToString());
+		Assert.Null(open<OverlayLevelInfo>());
+
+		// After the last level there is nothing to open.
+		completed(Enumerable.Range(0, last + 1).ToArray());
+		SessionData.script.autoPlayLevel = last;
+		Host.LoadScene("levelselector");
+		Host.RunSeconds(3);
+		Assert.Null(open<OverlayLevelInfo>());
+		Assert.Equal(-1, SessionData.script.autoPlayLevel);
 	}
 
 	[Fact]
@@ -210,5 +227,6 @@ public class MapTests : TestBase {
 		Assert.False(item(1).isUnlocked());
 		Assert.Equal(0, progress.objectiveProgress.numOfClearedObjectives());
 		Assert.Equal(1, progress.levelProgress.numOfUnlockedLevels());
+		Assert.Equal(0, LevelSelector.script.getHighestUnlockedId());
 	}
 }

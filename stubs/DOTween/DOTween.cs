@@ -28,7 +28,7 @@ namespace DG.Tweening {
 			return make(null, get, set, end, duration, lerp);
 		}
 
-		// Tweens made by To have no target, so as in the library a value passed here matches none of them.
+		// Tweens made by To have no target until SetTarget, so as in the library a value passed here matches none of them.
 		public static void Kill(object target, bool complete = false) {
 			foreach (Tweener t in tweens.ToArray()) if (Equals(t.target, target)) t.Kill(complete);
 		}

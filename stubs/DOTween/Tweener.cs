@@ -29,6 +29,7 @@ namespace DG.Tweening {
 		public Tweener SetDelay(float delay) { this.delay = delay; return this; }
 		public Tweener SetLoops(int loops, LoopType loopType) { this.loops = loops; this.loopType = loopType; return this; }
 		public Tweener OnComplete(Action action) { onComplete = action; return this; }
+		public Tweener SetTarget(object target) { this.target = target; return this; }
 
 		public void Kill(bool complete = false) {
 			if (complete && !killed) finish();
