@@ -121,26 +121,26 @@ public class Commands {
 	}
 
 	static string show() {
-		StringBuilder s = new StringBuilder("scene: " + Application.loadedLevelName);
+		StringBuilder report = new StringBuilder("scene: " + Application.loadedLevelName);
 		if (Character.script != null) {
 			string[] states = { CharacterStates.ENTRANCE, CharacterStates.AWAITING_START_TAP, CharacterStates.PLAYING, CharacterStates.DYING, CharacterStates.EXITING };
-			s.Append("\nhero: " + states.FirstOrDefault(Character.script.states.isState) + ", jumps " + Character.script.jumps + ", pickups " + Character.script.pickups);
+			report.Append("\nhero: " + states.FirstOrDefault(Character.script.states.isState) + ", jumps " + Character.script.jumps + ", pickups " + Character.script.pickups);
 		}
-		s.Append("\nstamina: " + StaminaManager.script.Stamina);
+		report.Append("\nstamina: " + StaminaManager.script.Stamina);
 		if (LevelSelector.script != null) {
-			s.Append("\nmap: " + string.Join(", ", LevelSelector.script.levelSelectorItems.Select((item, i) => "level " + (i + 1) + (item.isCleared() ? " cleared" : item.isUnlocked() ? " unlocked" : " locked"))));
-			s.Append(string.Concat(LevelSelector.script.levelLockItems.Select(gate => ", " + gate.name + (gate.isCleared() ? " open" : " closed"))));
+			report.Append("\nmap: " + string.Join(", ", LevelSelector.script.levelSelectorItems.Select((item, i) => "level " + (i + 1) + (item.isCleared() ? " cleared" : item.isUnlocked() ? " unlocked" : " locked"))));
+			report.Append(string.Concat(LevelSelector.script.levelLockItems.Select(gate => ", " + gate.name + (gate.isCleared() ? " open" : " closed"))));
 		}
 		foreach (PushMessageDTO push in LocalPushManager.getSystem().GetPushMessages().Values) {
-			s.Append("\nreminder: " + push.title + ": " + push.message + ", in " + push.delayInSeconds + "s");
+			report.Append("\nreminder: " + push.title + ": " + push.message + ", in " + push.delayInSeconds + "s");
 		}
-		s.Append("\ndialogs:");
+		report.Append("\ndialogs:");
 		foreach (Overlay o in UnityEngine.Object.FindObjectsOfType<Overlay>()) {
-			if (o.isOpen()) s.Append(" " + o.GetType().Name);
+			if (o.isOpen()) report.Append(" " + o.GetType().Name);
 		}
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) {
-			if (t.enabled && !string.IsNullOrEmpty(t.text)) s.Append("\ntext " + t.name + ": " + t.text.Replace("\n", " "));
+			if (t.enabled && !string.IsNullOrEmpty(t.text)) report.Append("\ntext " + t.name + ": " + t.text.Replace("\n", " "));
 		}
-		return s.ToString();
+		return report.ToString();
 	}
 }

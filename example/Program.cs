@@ -5,11 +5,11 @@ using UnityEngine;
 
 public static class Program {
 	public static void Main(string[] args) {
-		int data = Array.IndexOf(args, "--data");
-		Application.persistentDataPath = data >= 0 && data + 1 < args.Length ? args[data + 1] : Path.Combine(AppContext.BaseDirectory, "data");
+		int dataArg = Array.IndexOf(args, "--data");
+		Application.persistentDataPath = dataArg >= 0 && dataArg + 1 < args.Length ? args[dataArg + 1] : Path.Combine(AppContext.BaseDirectory, "data");
 
-		int cloud = Array.IndexOf(args, "--cloud");
-		if (cloud >= 0 && cloud + 1 < args.Length) CloudSave.folder = args[cloud + 1];
+		int cloudArg = Array.IndexOf(args, "--cloud");
+		if (cloudArg >= 0 && cloudArg + 1 < args.Length) CloudSave.folder = args[cloudArg + 1];
 
 		Scenes.RegisterAll();
 		Host.LoadScene("levelselector");

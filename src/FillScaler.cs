@@ -130,10 +130,10 @@ public class FillScaler : MonoBehaviour
 			float spacePerFill = 0.2f;
 			float spaceToTake = newFills.Count * spacePerFill;
 			
-			// If every fill is new, difNum is 0 and the division gives infinity.
-			int difNum = scalableFills.Count - newFills.Count;
+			// If every fill is new, oldFillCount is 0 and the division gives infinity.
+			int oldFillCount = scalableFills.Count - newFills.Count;
 			
-			spaceToTake /= difNum;
+			spaceToTake /= oldFillCount;
 			
 			
 			foreach (ScalableFill fill in scalableFills)

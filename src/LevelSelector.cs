@@ -144,7 +144,7 @@ public class LevelSelector : MonoBehaviour
 	
 	
 	/**
-	 * Returns the highest(still) unlocdked level ID.
+	 * Returns the highest(still) unlocked level ID.
 	 * @return int Id of the highest unlocked level, -1 if no levels were unlocked.
 	 */
 	public int getHighestUnlockedId(){
@@ -154,7 +154,7 @@ public class LevelSelector : MonoBehaviour
 				return levelSelectorItems[i].getLevelId();
 			}
 		}
-		//No unlocd levels found, return -1
+		//No unlocked levels found, return -1
 		return -1;
 	}
 	
@@ -196,8 +196,8 @@ public class LevelSelector : MonoBehaviour
 		{
 			int lvlId = 0;
 			int.TryParse(level.Key, out lvlId);
-			LSitem bossitem = levelSelectorItems[lvlId];
-			onUnlockEvents.AddRange(bossitem.getUnlockedLinkedItems()); 
+			LSitem completedItem = levelSelectorItems[lvlId];
+			onUnlockEvents.AddRange(completedItem.getUnlockedLinkedItems()); 
 		}
 
 		for(int i=0; i<levelLockItems.Count; i++){

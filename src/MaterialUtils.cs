@@ -18,9 +18,9 @@ public static class MaterialUtils {
 
 	public static void resetMaterialRecursively(Transform t) {
 		foreach(Renderer r in t.GetComponentsInChildren<Renderer>()) {
-			Material m;
-			if(_saved.TryGetValue(r, out m)) {
-				r.sharedMaterial = m;
+			Material original;
+			if(_saved.TryGetValue(r, out original)) {
+				r.sharedMaterial = original;
 				_saved.Remove(r);
 			}
 		}

@@ -1,9 +1,10 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 public class Mon : MonoBehaviour {
 	public Color startColor = new Color();
 	public float life = 100.0f;
-	public string asdasdsa = "placeholder";
+	[FormerlySerializedAs("asdasdsa")] public string text = "placeholder";
 
 	// Use this for initialization
 	void Awake ()
@@ -13,7 +14,7 @@ public class Mon : MonoBehaviour {
 	}
 
 	public void SetText (string text) {
-		this.asdasdsa = text;
+		this.text = text;
 	}
 
 	// Update is called once per frame

@@ -15,9 +15,9 @@ public class OverlayChanceManager : MonoBehaviour
 		if (Random.value > 0.1F) return;
 
 		// 10 hours, i.e. 36000 seconds.
-		float hours = 10 * 60 * 60;
+		float tenHoursInSeconds = 10 * 60 * 60;
 
-		if (PersitantTimers.getPassedSeconds ("OverlayChangeLightningsForAd") > hours) {
+		if (PersitantTimers.getPassedSeconds ("OverlayChangeLightningsForAd") > tenHoursInSeconds) {
 			// Reset before showing, so the overlay appears at most once per 10 hours.
 			PersitantTimers.resetCounter ("OverlayChangeLightningsForAd");
 			OverlayManager.script.AddOverlay (OverlayManager.script.GetOverlay<OverlayChangeLightningsForAd> ());

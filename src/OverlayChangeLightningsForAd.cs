@@ -8,7 +8,7 @@ public class OverlayChangeLightningsForAd : OverlayAlert
 {
     [SerializeField] private Button _adButton;
     
-    private bool _addClicked = false;
+    private bool _adClicked = false;
     
     public override void Awake()
     {
@@ -32,11 +32,11 @@ public class OverlayChangeLightningsForAd : OverlayAlert
     private void onAdClick()
     {
         // The flag is never cleared, so a dialog can show only one ad.
-        if (_addClicked) return;
+        if (_adClicked) return;
 
         Ads.native.rewarded.Cache();
         
-        _addClicked = true;
+        _adClicked = true;
         // Handlers are added only on click; OnDestroy removes them so the static ad events hold no
         // destroyed dialog.
         Ads.native.rewarded.OnCompleted += onAdComplete;

@@ -71,13 +71,13 @@ public class OverlaySettings : Overlay
 	
 	public void onResetProgress()
 	{
-		OverlayHoldConfirm o = OverlayManager.script.GetOverlay<OverlayHoldConfirm>(); 
-		o.SetContent("RESET PROGRESS", "Warning, you will lose ALL progress!\nHold reset for 5 seconds.");
-		o.SetConfirmText("RESET");
+		OverlayHoldConfirm holdConfirm = OverlayManager.script.GetOverlay<OverlayHoldConfirm>(); 
+		holdConfirm.SetContent("RESET PROGRESS", "Warning, you will lose ALL progress!\nHold reset for 5 seconds.");
+		holdConfirm.SetConfirmText("RESET");
 
 		// The reset runs only on a hold click, so a plain tap does nothing.
-		o.button.holdClick.AddListener(ProgressManager.script.resetProgress);
-		OverlayManager.script.AddOverlay(o, false);
+		holdConfirm.button.holdClick.AddListener(ProgressManager.script.resetProgress);
+		OverlayManager.script.AddOverlay(holdConfirm, false);
 	}
 
 	public void onVolumeSlider()

@@ -59,15 +59,11 @@ public static class LocalPushManager {
 public sealed class AndroidPushSystem : PushSystem {
 
 	public override void Create(PushMessageDTO message) {
-		var id = 0;
-
-		var n = new AndroidNotificationBuilder(0, message.title, message.message, message.delayInSeconds);
-		n.SetIconName("small_pack_icon");
-		n.SetLargeIcon("large_notification_icon");
-		n.SetVibration(true);
-		id = AndroidNotificationManager.Instance.ScheduleLocalNotification(n);
-		
-		message.id = id;
+		var builder = new AndroidNotificationBuilder(0, message.title, message.message, message.delayInSeconds);
+		builder.SetIconName("small_pack_icon");
+		builder.SetLargeIcon("large_notification_icon");
+		builder.SetVibration(true);
+		message.id = AndroidNotificationManager.Instance.ScheduleLocalNotification(builder);
 		base.Create(message);
 	}
 	

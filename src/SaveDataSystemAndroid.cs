@@ -49,9 +49,9 @@ public class SaveDataSystemAndroid : SaveDataSystemDekstop {
 		return getInt(key);
 	}
 
-	public override void setBoolean (string id, bool val) {
-		base.setBoolean(id, val);
-		toCloud(id, val);
+	public override void setBoolean (string id, bool value) {
+		base.setBoolean(id, value);
+		toCloud(id, value);
 	}
 
 	public override void setFloat (string id, float value) {

@@ -35,8 +35,8 @@ public class SoarEffect : MonoBehaviour, IStartStoppable
     private System.Collections.IEnumerator Animate() {
         while(_animating) {
             // One cycle takes 2 / speed seconds, e.g. speed 0.4 gives 5 seconds.
-            float multiply = (Time.fixedTime + _startOffset) * speed * Mathf.PI;
-            float currentOffset = Mathf.Sin(multiply);
+            float phase = (Time.fixedTime + _startOffset) * speed * Mathf.PI;
+            float currentOffset = Mathf.Sin(phase);
             Vector3 effectAmount = amount * currentOffset;
 
             // Offsets are added to the position captured in Awake, so other changes to

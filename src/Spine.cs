@@ -55,9 +55,9 @@ public class Spine : MonoBehaviour {
 	}
 
 	public SpinePointInfo getPointOnPath(float ratio) {
-		int f = flipped ? -1 : 1;
+		int facing = flipped ? -1 : 1;
 		float angle = transform.eulerAngles.z;
-		Vector2 right = MathUtils.getForceFromAngle(angle, f);
+		Vector2 right = MathUtils.getForceFromAngle(angle, facing);
 		Vector2 up = MathUtils.getForceFromAngle(angle + 90f, 1f);
 		float len = length * stretchRatio;
 
@@ -66,14 +66,14 @@ public class Spine : MonoBehaviour {
 		float tail = 1f - ratio;
 		Vector2 center = (Vector2)transform.position + right * ((ratio - 0.5f) * len) + sway * (tail * tail);
 		Vector2 tangent = right * len - sway * (2f * tail);
-		Vector2 normal = new Vector2(-tangent.y, tangent.x).normalized * (f * thickness * 0.5f);
+		Vector2 normal = new Vector2(-tangent.y, tangent.x).normalized * (facing * thickness * 0.5f);
 
 		SpinePointInfo info = new SpinePointInfo();
 		info.botPos = center - normal;
 		info.topPos = center + normal;
-		info.flipped = f;
+		info.flipped = facing;
 		// Measured on the mirrored line, so a flipped (x-mirrored) part gets the same tilt mirrored.
-		info.angleDegrees = Mathf.Atan2(tangent.y * f, tangent.x * f) * Mathf.Rad2Deg;
+		info.angleDegrees = Mathf.Atan2(tangent.y * facing, tangent.x * facing) * Mathf.Rad2Deg;
 		return info;
 	}
 }

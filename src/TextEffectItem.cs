@@ -66,19 +66,19 @@ public class TextEffectItem : MonoBehaviour {
         var sprites = textEffect.getSentenceSprites(text.ToLower());
 
         var length = sprites.Length;
-        var accumulidedOffset = 0;
+        var accumulatedOffset = 0;
         for (int i = 0; i < length; i++)
         {
             var sprite = sprites[i];
-            writeLetter(accumulidedOffset, sprite);
+            writeLetter(accumulatedOffset, sprite);
             // Each letter advances by its rounded pixel width plus a 2 pixel gap; e.g. letters 5
             // and 3 wide give 5+2+3+2 = 12 pixels.
-            accumulidedOffset += Mathf.RoundToInt(sprite.rect.width);
-            accumulidedOffset += 2;
+            accumulatedOffset += Mathf.RoundToInt(sprite.rect.width);
+            accumulatedOffset += 2;
         }
 
         // Width in world units includes the trailing gap; 12 pixels at 0.08 gives 0.96.
-        _width = accumulidedOffset*_pixelScaleValue;
+        _width = accumulatedOffset*_pixelScaleValue;
     }
 
     public float getWidth()

@@ -61,17 +61,17 @@ public class TextEffectItemContinous : MonoBehaviour {
         var sprites = textEffect.getSentenceSprites(text.ToLower());
 
         var length = sprites.Length;
-        var accumulidedOffset = 0;
+        var accumulatedOffset = 0;
         for (int i = 0; i < length; i++)
         {
             var sprite = sprites[i];
-            addSentenceData(accumulidedOffset, sprite);
-            accumulidedOffset += Mathf.RoundToInt(sprite.rect.width);
-            accumulidedOffset += 2;
+            addSentenceData(accumulatedOffset, sprite);
+            accumulatedOffset += Mathf.RoundToInt(sprite.rect.width);
+            accumulatedOffset += 2;
         }
         // Same layout as the burst version: rounded letter width plus a 2 pixel gap each, scaled
         // by 0.08 per pixel.
-        _width = accumulidedOffset*_pixelScaleValue;
+        _width = accumulatedOffset*_pixelScaleValue;
     }
 
     void addSentenceData(int offset, Sprite sprite)

@@ -197,13 +197,13 @@ public class UIBasicStats : UIComponent
 
 	public void onObjectivesClick()
 	{
-		OverlayAlert a = OverlayManager.script.GetOverlay<OverlayObjective>(); 
-		a.title.text = "QUESTS";
+		OverlayAlert alert = OverlayManager.script.GetOverlay<OverlayObjective>(); 
+		alert.title.text = "QUESTS";
 		int cleared = ProgressManager.script.objectiveProgress.numOfClearedObjectives();
 		// The plural "s" is left off only when exactly one quest is cleared, e.g. "1 quest" but "0
 		// quests".
-		a.content.text = "You have cleared "+cleared+" quest"+(cleared == 1 ? string.Empty : "s")+",\nuse them to open lock gates.";
-        OverlayManager.script.AddOverlay(a, false);
+		alert.content.text = "You have cleared "+cleared+" quest"+(cleared == 1 ? string.Empty : "s")+",\nuse them to open lock gates.";
+        OverlayManager.script.AddOverlay(alert, false);
 	}
 	
 	public void onSkipClick()
@@ -267,9 +267,9 @@ public class UIBasicStats : UIComponent
 	public void useBackButton()
 	{
 		// A null or empty destination falls back to "levelselector".
-		string suffix = _backDestination == null || _backDestination == string.Empty ? "levelselector" : _backDestination;
+		string destination = _backDestination == null || _backDestination == string.Empty ? "levelselector" : _backDestination;
 		 
-		ScreenManager.script.gotoScene(suffix, true);
+		ScreenManager.script.gotoScene(destination, true);
 	}
 
 	private void setElements(ELEMENTS elements)

@@ -42,16 +42,16 @@ public class UITextToIAPPrice : MonoBehaviour
     {
         // Removes itself so the price is set only once, even after later inventory loads.
         ShopManager.script.system.onInventoryLoaded -= updateTextToPrice;
-        Product p = ShopManager.script.system.getProduct(shopId);
+        Product product = ShopManager.script.system.getProduct(shopId);
 
-        if (p == null)
+        if (product == null)
         {
             Debug.LogWarning("Product was not found, maybe shopId is wrong");
             return;
         }
 
         // The price string is upper-cased only when toUpper is set, which is the default.
-        _textRef.text = toUpper ? p.getPrice().ToUpper() : p.getPrice();
+        _textRef.text = toUpper ? product.getPrice().ToUpper() : product.getPrice();
     }
 
 

@@ -70,16 +70,16 @@ namespace UnityEngine {
 		}
 
 		// Puts the other transform in this one's place (AddComponent<RectTransform> on a plain object).
-		internal static Transform replace(Transform old, Transform t) {
-			t.gameObjectValue = old.gameObjectValue;
-			t.gameObject.components[0] = t;
-			t.localPosition = old.localPosition; t.localRotation = old.localRotation; t.localScale = old.localScale;
-			t.parentValue = old.parentValue;
-			if (!(t.parentValue is null)) t.parentValue.children[t.parentValue.children.IndexOf(old)] = t;
-			t.children = old.children;
-			foreach (Transform c in t.children) c.parentValue = t;
+		internal static Transform replace(Transform old, Transform replacement) {
+			replacement.gameObjectValue = old.gameObjectValue;
+			replacement.gameObject.components[0] = replacement;
+			replacement.localPosition = old.localPosition; replacement.localRotation = old.localRotation; replacement.localScale = old.localScale;
+			replacement.parentValue = old.parentValue;
+			if (!(replacement.parentValue is null)) replacement.parentValue.children[replacement.parentValue.children.IndexOf(old)] = replacement;
+			replacement.children = old.children;
+			foreach (Transform c in replacement.children) c.parentValue = replacement;
 			old.destroyed = true;
-			return t;
+			return replacement;
 		}
 	}
 
