@@ -1,6 +1,5 @@
 // The objects that the first scene holds and keeps across loads: the managers, the HUD, the UI camera and every dialog prefab.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -147,7 +146,7 @@ public static partial class Scenes {
 		dialog<OverlayLoading>(manager, false);
 		dialog<OverlaySettings>(manager, true, (o, c) => {
 			parts(o, c, "settingsIcon", "_volumeSlider");
-			((Slider)typeof(OverlaySettings).GetField("_volumeSlider", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o)).onValueChanged.AddListener(o.onVolumeSlider);
+			get<Slider>(o, "_volumeSlider").onValueChanged.AddListener(o.onVolumeSlider);
 		});
 		dialog<OverlayHoldConfirm>(manager, true, (o, c) => {
 			parts(o, c, "button");

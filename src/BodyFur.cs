@@ -18,9 +18,9 @@ public class BodyFur : MonoBehaviour {
 	public void Awake() {
 		_cachedTransform=transform;
 		if(transform.parent!=null && transform.parent.parent!=null) {
-			Maskable m=_cachedTransform.parent.parent.GetComponent<Maskable>();
-			if(m!=null) {
-				m.addItem(_cachedTransform);
+			Maskable maskable=_cachedTransform.parent.parent.GetComponent<Maskable>();
+			if(maskable!=null) {
+				maskable.addItem(_cachedTransform);
 			}
 		}
 
@@ -45,7 +45,7 @@ public class BodyFur : MonoBehaviour {
 			if(bodyFurPart!=null) {
 				// Spreads offsets evenly over 0 to 0.2 seconds; with 5 parts the steps are 0.05
 				// apart.
-				bodyFurPart.timeOffset=count>1 ? 0.2f/(float)(count-1)*i : 0.0f;
+				bodyFurPart.timeOffset=count>1 ? 0.2f/(count-1)*i : 0.0f;
 				// The authored scale is kept so flipping never compounds across frames.
 				_scales.Add(bodyFurPart.transform.localScale);
 				_fur.Add(bodyFurPart);

@@ -8,7 +8,7 @@ public class BreakapartEffect : MonoBehaviour {
 
 	public void apply(int numPieces, float minForce, float maxForce, float minTorque, float maxTorque) {
 		for(int i = 0; i < numPieces; i++) {
-			GameObject piece = (GameObject)Instantiate(pieces[i % pieces.Length]);
+			GameObject piece = Instantiate(pieces[i % pieces.Length]);
 			piece.transform.position = transform.position;
 
 			Rigidbody2D body = piece.GetComponent<Rigidbody2D>();

@@ -78,7 +78,7 @@ public class HastableSerializeAble {
 			return rawValue;
 		}
 
-		var str = ((string)rawValue);
+		var str = (string)rawValue;
 		var length = str.Length;
 		if (length == 0) {
 			return null;
@@ -96,7 +96,7 @@ public class HastableSerializeAble {
 		}
 		
 		if (type == 'b') {
-			return str == "t" ? true : false;
+			return str == "t";
 		}
 		
 		return null;

@@ -13,8 +13,7 @@ public class ObjectiveConditionMinJumps : ObjectiveCondition
 
 	public override string getInLevelProgressString () {
 		// Shows the jump count capped at the target, so 5 jumps with minJumps 3 reads "3/3".
-		var ret = MathUtils.limitIntToMax(Character.script.jumps, minJumps) + "/" + minJumps;
-		return ret;
+		return MathUtils.limitIntToMax(Character.script.jumps, minJumps) + "/" + minJumps;
 	}
 
 	public override bool canRealtimeValidate () {

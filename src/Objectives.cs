@@ -52,8 +52,7 @@ public class Objectives : MonoBehaviour {
 	}
 
 	public bool wasObjectiveCompletedOnForehand (Objective target) {
-		var index = objectivesCompletedOnForehand.IndexOf (target);
-		return index != -1;
+		return objectivesCompletedOnForehand.IndexOf (target) != -1;
 	}
 
 	private void customUpdate () {
@@ -106,8 +105,7 @@ public class Objectives : MonoBehaviour {
 
 	public List<Objective> GetAllCompletedObjectives () {
 		var ret = new List<Objective>();
-		foreach (Objective t in _allObjectives) {
-			var obj = t;
+		foreach (Objective obj in _allObjectives) {
 			// Returns only objectives that are completed now and not yet saved, so replaying a
 			// finished goal does not report it again.
 			if (obj.isCompleted()  && !isObjectiveSavedAsCompleted(Application.loadedLevelName, obj.getId())) {

@@ -49,7 +49,7 @@ public class OverlayHoldConfirm : OverlayAlert
         Vector2 worldPos = Vector2.zero;
         worldPos.y = 0.2f;
         // The count shows at world point (0, 0.2) whatever the button's position.
-        item.transform.position = (Vector3)worldPos;
+        item.transform.position = worldPos;
     }
 
     public void ConfirmClicked()

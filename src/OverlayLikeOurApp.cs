@@ -59,8 +59,7 @@ public class OverlayLikeOurApp : OverlayAlert
 
 	private string getLikeLink()
 	{
-        string res = "https://www.facebook.com/ElsaRex";
-		return res;
+		return "https://www.facebook.com/ElsaRex";
 	}
 	
 	private void onNeverClick()

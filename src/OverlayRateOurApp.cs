@@ -56,10 +56,7 @@ public class OverlayRateOurApp : OverlayAlert
 
 	private string getRateLink()
 	{
-		 string suffix = string.Empty;
-		 suffix = "https://play.google.com/store/apps/details?id=";
-		 string res = suffix + "com.elsarex.illi";
-         return res;
+		return "https://play.google.com/store/apps/details?id=com.elsarex.illi";
 	}
 	
 	private void onNeverClick()

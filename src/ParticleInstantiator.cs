@@ -7,7 +7,7 @@ public class ParticleInstantiator : MonoBehaviour {
 	public GameObject particlesPrefab;
 
 	public void apply(Vector3 position, Quaternion rotation) {
-		GameObject particles = (GameObject)Instantiate(particlesPrefab);
+		GameObject particles = Instantiate(particlesPrefab);
 		particles.transform.position = position;
 		particles.transform.rotation = rotation;
 	}

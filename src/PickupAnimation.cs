@@ -99,11 +99,11 @@ public class PickupAnimation : MonoBehaviour {
         // GetComponentsInChildren includes the outline's own transform first, so index 0 moves the
         // root itself; only the first four entries move.
         var children = _outline.GetComponentsInChildren<Transform>();
-        var x = 0;
+        var index = 0;
         foreach (var t in children)
         {
             var move = Vector3.zero;
-            switch (x)
+            switch (index)
             {
                 case 0:
                     move.x = 0.15f;
@@ -118,8 +118,8 @@ public class PickupAnimation : MonoBehaviour {
                     move.x = -0.15f;
                     break;
             }
-            if (x <= 3) t.DOLocalMove(move, totalCollectAnimationTime * 1f).SetEase(Ease.OutCirc);
-            x++;
+            if (index <= 3) t.DOLocalMove(move, totalCollectAnimationTime).SetEase(Ease.OutCirc);
+            index++;
         }
         _outlineMat.DOColor(new Color(1, 1, 1, 0), totalCollectAnimationTime * 0.5f)
             .SetDelay(totalCollectAnimationTime * 0.15f);

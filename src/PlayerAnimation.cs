@@ -219,16 +219,16 @@ public class PlayerAnimation:MonoBehaviour {
             // The take-off angle picks which velocity axis tilts the head and in which sign, so
             // the tilt follows the surface the jump left from.
             if ( angleJustBeforeJump == 0 || angleJustBeforeJump == 360) {
-                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(velocity.y * 1f, maxRotationBackward, maxRotationForward);
+                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(velocity.y, maxRotationBackward, maxRotationForward);
             }
             else if ( angleJustBeforeJump == 270) {
-                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(velocity.x * 1f, maxRotationBackward, maxRotationForward);
+                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(velocity.x, maxRotationBackward, maxRotationForward);
             }
             else if ( angleJustBeforeJump == 180) {
-                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(velocity.y * -1f, maxRotationBackward, maxRotationForward);
+                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(-velocity.y, maxRotationBackward, maxRotationForward);
             }
             else {
-                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(velocity.x * -1f, maxRotationBackward, maxRotationForward );
+                newAngle = _character.getAngleJustBeforeJumpRounded() + MathUtils.limitTo(-velocity.x, maxRotationBackward, maxRotationForward );
             }
 
             // Moves 16.6% toward the target each step, scaled by the performance correction so the

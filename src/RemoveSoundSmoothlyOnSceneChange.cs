@@ -9,7 +9,6 @@ public class RemoveSoundSmoothlyOnSceneChange : MonoBehaviour {
 	[SerializeField]
 	private AnimationCurve _curve;
 
-	private int _coint;
 	private bool _isFadingOut;
 	private bool _hasStartRun;
 

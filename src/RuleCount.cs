@@ -24,7 +24,7 @@ public class RuleCount : AbstractResolveConflictRule {
 		}
 		
 		if (newInt != null && oldInt != null) {
-			system.setInt(data.key, (newInt != null && oldInt != null && (int)newInt > (int)oldInt ? (int)newInt : (int)oldInt));
+			system.setInt(data.key, newInt > oldInt ? (int)newInt : (int)oldInt);
 			fireOnRuleApplied();
 		}
 	}

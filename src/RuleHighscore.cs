@@ -24,7 +24,7 @@ public class RuleHighscore : AbstractResolveConflictRule {
 		}
 		
 		if (newFloat != null && oldFloat != null) {
-			system.setFloatIfHigher(data.key, (newFloat != null && oldFloat != null && (float)newFloat > (float)oldFloat? (float)newFloat : (float)oldFloat));
+			system.setFloatIfHigher(data.key, newFloat > oldFloat ? (float)newFloat : (float)oldFloat);
 			fireOnRuleApplied();
 		}
 	}	

@@ -23,7 +23,7 @@ public class RuleIntHighOverLow : AbstractResolveConflictRule {
 		}
 		
 		if (newInt != null && oldInt != null) {
-			system.setIntIfHigher(data.key, (newInt != null && oldInt != null && (int)newInt > (int)oldInt ? (int)newInt : (int)oldInt));
+			system.setIntIfHigher(data.key, newInt > oldInt ? (int)newInt : (int)oldInt);
 			fireOnRuleApplied();
 		}
 	}	

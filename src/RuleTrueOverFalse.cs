@@ -9,13 +9,13 @@ public class RuleTrueOverFalse : AbstractResolveConflictRule {
 	public override void saveResolvedValue (ConflictData data, AbstractSaveDataSystem system) {
 		if (data.newValue is int || data.oldValue is int) {
 			int? newInt = (int?)data.newValue;
-			if (newInt != null && (int)newInt == 1) {
+			if (newInt == 1) {
 				system.setBoolean(data.key, true);
 				fireOnRuleApplied();
 			}
 		} else {
 			bool? newBool = (bool?)data.newValue;
-			if (newBool != null && (bool)newBool) {
+			if (newBool == true) {
 				system.setBoolean(data.key, true);
 				fireOnRuleApplied();
 			}

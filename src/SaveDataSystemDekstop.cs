@@ -20,8 +20,8 @@ public class SaveDataSystemDekstop : AbstractSaveDataSystem {
 		fireOnReady();
 	}
 
-	public override void setBoolean (string id, bool val) {
-		PlayerPrefs.SetInt(id, val == true ? 1 : 0);
+	public override void setBoolean (string id, bool value) {
+		PlayerPrefs.SetInt(id, value ? 1 : 0);
 		PlayerPrefs.Save();
 	}
 
@@ -30,18 +30,18 @@ public class SaveDataSystemDekstop : AbstractSaveDataSystem {
 	}
 
 	public override void setFloatIfLower (string id, float value) {
-		float val = getFloat(id);
+		float stored = getFloat(id);
 		// A stored value of 0 or less counts as unset, and PlayerPrefs returns 0 for missing keys,
 		// so the first write always succeeds.
-		if (value < val || val <= 0) {
+		if (value < stored || stored <= 0) {
 			setFloat(id, value);
 		}
 	}
 
 	public override void setFloatIfHigher (string id, float value) {
-		float val = getFloat(id);
+		float stored = getFloat(id);
 		// Also overwrites when the stored value is 0 or less, even if the new value is lower.
-		if (value > val || val <= 0) {
+		if (value > stored || stored <= 0) {
 			setFloat(id, value);
 		}
 	}
@@ -56,16 +56,16 @@ public class SaveDataSystemDekstop : AbstractSaveDataSystem {
 	}
 
 	public override void setIntIfLower (string id, int value) {
-		int val = getInt(id);
+		int stored = getInt(id);
 		// A stored value of 0 or less, including a missing key, is replaced by any value.
-		if (value < val || val <= 0) {
+		if (value < stored || stored <= 0) {
 			setInt(id, value);
 		}
 	}
 
 	public override void setIntIfHigher (string id, int value) {
-		int val = getInt(id);
-		if (value > val || val <= 0) {
+		int stored = getInt(id);
+		if (value > stored || stored <= 0) {
 			setInt(id, value);
 		}
 	}
@@ -117,9 +117,9 @@ public class SaveDataSystemDekstop : AbstractSaveDataSystem {
 		}
 		
 		// Keys and values must not contain ∂ or ß, because the split depends on them.
-		var entries = serializedData.Split(DICT_ENTRY_DELIMITER.ToCharArray()[0]);
+		var entries = serializedData.Split(DICT_ENTRY_DELIMITER[0]);
 		foreach (var entry in entries) {
-			var keyPair = entry.Split(DICT_PAIR_DELIMITER.ToCharArray()[0]);
+			var keyPair = entry.Split(DICT_PAIR_DELIMITER[0]);
 			ret.Add(keyPair[0], keyPair[1]);
 		}
 		

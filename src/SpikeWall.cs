@@ -63,7 +63,7 @@ public class SpikeWall : MonoBehaviour {
                 totalTime -= spawnInterval;
 
                 // Runs from 0 at startPos towards 1 at endPos.
-                float ratio    = (1.0f / (float)(numberOfSpikes - 1)) * spawns;
+                float ratio    = (1.0f / (numberOfSpikes - 1)) * spawns;
                 Vector2 currPos    = Vector2.Lerp(startPos, endPos, ratio);
 
                 // Each point gets two spikes facing opposite ways.
@@ -87,13 +87,13 @@ public class SpikeWall : MonoBehaviour {
 
         // A null or empty list means no wall is standing, so nothing is removed.
         if(_activeSpikes != null && _activeSpikes.Count > 0) {
-            int l = _activeSpikes.Count;
+            int count = _activeSpikes.Count;
 
             float animTime = 0.2f;
 
             float oldTime = Time.timeSinceLevelLoad;
 
-            float spawnInterval = animTime / l;
+            float spawnInterval = animTime / count;
             float totalTime = 0;
 
             int removed = 0;
@@ -114,7 +114,7 @@ public class SpikeWall : MonoBehaviour {
 
                     removed++;
 
-                    if (removed > l - 1) {
+                    if (removed > count - 1) {
                         run = false;
                         break;
                     }
@@ -138,8 +138,8 @@ public class SpikeWall : MonoBehaviour {
     private GameObject GetRandomSpike()
     {
         // Chooses a random spike prefab for each spike.
-        int number = Mathf.FloorToInt(_spikes.Length * UnityEngine.Random.value);
-        return _spikes[number];
+        int index = Mathf.FloorToInt(_spikes.Length * UnityEngine.Random.value);
+        return _spikes[index];
     }
 
 }

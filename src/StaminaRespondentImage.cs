@@ -19,10 +19,9 @@ public class StaminaRespondentImage : MonoBehaviour {
 	}
 
 	private void ChangeImage () {
-		int arrLenght = _images.Length;
 		// Subtracting 0.001 keeps a full ratio inside the array, e.g. 4 images at ratio 1 gives
 		// 3.999, so index 3.
-		var pick = Mathf.FloorToInt(arrLenght * StaminaManager.script.GetStamninaRatio() - 0.001f);
+		var pick = Mathf.FloorToInt(_images.Length * StaminaManager.script.GetStamninaRatio() - 0.001f);
 
 		// A ratio of 0 gives -0.001, which floors to -1.
 		if (pick < 0) {

@@ -107,8 +107,6 @@ public class UIStaminaDisplay : UIResourceCounter
 	{
 		// Fill grows as the wait runs down; e.g. 30 seconds left of a 120 second interval gives 1
 		// - 0.25 = 0.75.
-		float part = 1f - ((float)Retention.script.GetSecondsLeft() / (float)Retention.script.GetRetentionLightningsInterval());
-		
-		_retentionTimer.fillAmount = part;
+		_retentionTimer.fillAmount = 1f - ((float)Retention.script.GetSecondsLeft() / Retention.script.GetRetentionLightningsInterval());
     }
 }

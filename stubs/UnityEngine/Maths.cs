@@ -93,7 +93,7 @@ namespace UnityEngine {
 		static readonly System.Random rng = new System.Random();
 
 		// Both ends included, as in Unity.
-		public static float value => (float)(rng.Next(0, (1 << 24) + 1)) / (1 << 24);
+		public static float value => (float)rng.Next(0, (1 << 24) + 1) / (1 << 24);
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		// The maximum is excluded (min when max <= min), as in Unity.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
