@@ -1,4 +1,4 @@
-// Jobs 12-16, 18 and 19: energy, the shop, the HUD, settings, the rate and like prompts, the reminder and the dialogs themselves.
+// Energy, the shop, the HUD, settings, the rate and like prompts, the reminder and the dialogs themselves.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 5-10, 17 and 20: the first start, playing a level, pickups, quests, death, finishing, the power-up and the scene effects.
+// The first start, playing a level, pickups, quests, death, finishing, the power-up and the scene effects.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Job 11 and the map's rules: level states, lock gates, the unlock order, the scroll position and autoplay.
+// The map's rules: level states, lock gates, the unlock order, the scroll position and autoplay.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -139,8 +139,7 @@ public class MapTests : TestBase {
 		Assert.True(item(1).isUnlocked());
 		Assert.Contains("DONE!", log.ToString());
 
-		float ratio = LevelSelector.script.camScroller.getCurrentScrollRatio();
-		Assert.Equal(item(1).scrollRatio, ratio);
+		Assert.Equal(item(1).scrollRatio, LevelSelector.script.camScroller.getCurrentScrollRatio());
 		LevelSelector.script.camScroller.goToRatio(0.75f, true);
 		Host.LoadScene("level1");
 		Host.LoadScene("levelselector");

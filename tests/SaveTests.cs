@@ -1,4 +1,4 @@
-// Jobs 1-4: the save system, its conflict rules, the typed table and the shipped level and quest data.
+// The save system, its conflict rules, the typed table and the shipped level and quest data.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
