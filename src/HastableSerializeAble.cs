@@ -31,10 +31,8 @@ public class HastableSerializeAble {
 	public string getSerialized () {
 		var keys = data.Keys;
 		string ret = string.Empty;
-		object val = null;
 		foreach (string key in keys) {
-			val = data[key];
-			ret += key + ":" + applyTypeMarker(val);
+			ret += key + ":" + applyTypeMarker(data[key]);
 			ret += ";";
 		}
 

@@ -158,7 +158,7 @@ public class HornLights : MonoBehaviour
     public void Update()
     {
 
-        var newColor = new Color(_tweenedColor.r, _tweenedColor.g, _tweenedColor.b, _tweenedColor.a);
+        var newColor = _tweenedColor;
         if (_isOn)
         {
             // With alpha 0.99 and flicker 0.02, the range 0.97..1.01 is clamped to 0.97..1.
